@@ -167,8 +167,8 @@ namespace JalraRel.ViewModel
             try
             {
                 List<string> Lists = (File.ReadAllText(isBeta ? currentDeviceInfo.FtpBetaFile : currentDeviceInfo.FtpFile).Split(',')).Where(x => (!string.IsNullOrEmpty(x))).ToList();
-                LatestVersion = "v" + Lists.Find(x => (x.ToLower().StartsWith("version")));
-                finalChecksum = Lists.Find(x => (x.ToLower().StartsWith("checksum")));
+                LatestVersion = "v" + Lists.Find(x => (x.ToLower().StartsWith("version"))).Split('=')[1];
+                finalChecksum = Lists.Find(x => (x.ToLower().StartsWith("checksum"))).Split('=')[1].Trim();
                 // A first field starting with "platform" or "v3.x" is not a device name, so the
                 // name is cleared.
                 DeviceName = (Lists[0].ToLower().StartsWith("platform") || Lists[0].ToLower().StartsWith("v3.x")) ? null : Lists[0];

@@ -467,7 +467,7 @@ namespace JalraRel.ViewModel
 
                         if (checksum != Convert.ToInt32(finalChecksum, 16))
                         {
-                            MessageBox.Show("final check sum error! 1st=" + checksum.ToString("X4") + ".2nd=1DB3.", WindowsTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
+                            MessageBox.Show("final check sum error! 1st=" + checksum.ToString("X4") + ".2nd=" + finalChecksum + ".", WindowsTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
                             return false;
                         }
                         Application.Current.Dispatcher.Invoke(new Action(() =>

@@ -116,39 +116,10 @@ namespace JalraRel.ViewModel
                 {
                     devicePath = usbpath;
 
-                    // Numbering must be synced before the info request, or the device would not
-                    // echo the expected packet number.
-                    if (!SyncPackNo(0)) { return; }
-
-                    currentDeviceInfo = null;
-
-                    byte[] fwInfo = GetFWInfo();
-
-                    // The part number is looked for at offset 25 of the info reply for 3.x
-                    // devices, which also report a firmware version. It is looked for at offset 9
-                    // for 2.x devices, which report none. The first package directory that matches
-                    // wins.
-                    foreach (var ftpItem in FTP_LIST)
-                    {
-                        //V3.x型號+韌體
-                        if (Encoding.Default.GetString(fwInfo.SubArray(25, ftpItem.PartNumber.Length)).Trim().ToLower() == ftpItem.PartNumber.Trim().ToLower())
-                        {
-                            currentDeviceInfo = ftpItem;
-                            CurrentVersion = Get_FW_Version(fwInfo);
-                            break;
-                        }
-                        else if (Encoding.Default.GetString(fwInfo.SubArray(9, ftpItem.PartNumber.Length)).Trim().ToLower() == ftpItem.PartNumber.Trim().ToLower())
-                        {
-                            //V2.x型號
-                            currentDeviceInfo = ftpItem;
-                            CurrentVersion = null;
-                            break;
-                        }
-                    }
+                    if (!IdentifyDevice()) { return; }
 
                     if (currentDeviceInfo != null)
                     {
-                        GetLastVersion();
                         UICurrentStatus = UIStatus.DEVICE_PLUG;
                         return;
                     }
@@ -156,6 +127,50 @@ namespace JalraRel.ViewModel
             }
 
             Search_USB_Timer.Start();
+        }
+
+        /// <summary>
+        /// Identifies the loader-mode device at devicePath: currentDeviceInfo becomes the package
+        /// whose part number it reports, or null, and a match reads that package's description.
+        /// Returns false only when the numbering cannot be synced.
+        /// </summary>
+        bool IdentifyDevice()
+        {
+            // Numbering must be synced before the info request, or the device would not
+            // echo the expected packet number.
+            if (!SyncPackNo(0)) { return false; }
+
+            currentDeviceInfo = null;
+
+            byte[] fwInfo = GetFWInfo();
+
+            // The part number is looked for at offset 25 of the info reply for 3.x
+            // devices, which also report a firmware version. It is looked for at offset 9
+            // for 2.x devices, which report none. The first package directory that matches
+            // wins.
+            foreach (var ftpItem in FTP_LIST)
+            {
+                //V3.x型號+韌體
+                if (Encoding.Default.GetString(fwInfo.SubArray(25, ftpItem.PartNumber.Length)).Trim().ToLower() == ftpItem.PartNumber.Trim().ToLower())
+                {
+                    currentDeviceInfo = ftpItem;
+                    CurrentVersion = Get_FW_Version(fwInfo);
+                    break;
+                }
+                else if (Encoding.Default.GetString(fwInfo.SubArray(9, ftpItem.PartNumber.Length)).Trim().ToLower() == ftpItem.PartNumber.Trim().ToLower())
+                {
+                    //V2.x型號
+                    currentDeviceInfo = ftpItem;
+                    CurrentVersion = null;
+                    break;
+                }
+            }
+
+            if (currentDeviceInfo != null)
+            {
+                GetLastVersion();
+            }
+            return true;
         }
 
         /// <summary>
@@ -295,7 +310,8 @@ namespace JalraRel.ViewModel
             // When the device is found in application mode it is first told to switch to its
             // loader; if it is not found, it is taken to be in loader mode already and the switch
             // is skipped.
-            if (Connect_To_APROM(100))
+            bool fromAPROM = Connect_To_APROM(100);
+            if (fromAPROM)
             {
                 if (!Change_To_LDROM())
                 {
@@ -308,6 +324,13 @@ namespace JalraRel.ViewModel
             if (!Connect_To_LDROM(100))
             {
                 MessageBox.Show("失去與裝置連線，請拔掉裝置後重插一次");
+                return false;
+            }
+
+            // Only the loader-mode search of the tick identifies a device, so one switched here
+            // from application mode is matched against the packages now.
+            if (fromAPROM && (!IdentifyDevice() || currentDeviceInfo == null))
+            {
                 return false;
             }
 

@@ -132,7 +132,8 @@ namespace JalraRel.ViewModel
         /// <summary>
         /// Identifies the loader-mode device at devicePath: currentDeviceInfo becomes the package
         /// whose part number it reports, or null, and a match reads that package's description.
-        /// Returns false only when the numbering cannot be synced.
+        /// Returns false only when the numbering cannot be synced or the info request gets no
+        /// reply.
         /// </summary>
         bool IdentifyDevice()
         {
@@ -143,6 +144,8 @@ namespace JalraRel.ViewModel
             currentDeviceInfo = null;
 
             byte[] fwInfo = GetFWInfo();
+
+            if (fwInfo == null) { return false; }
 
             // The part number is looked for at offset 25 of the info reply for 3.x
             // devices, which also report a firmware version. It is looked for at offset 9

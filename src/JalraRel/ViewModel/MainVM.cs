@@ -425,6 +425,8 @@ namespace JalraRel.ViewModel
 
                 byte[] file = ReadHexFile(isBeta ? currentDeviceInfo.FtpRoot + "\\ROM1_Beta.hex" : currentDeviceInfo.FtpRoot + "\\ROM1.hex");
 
+                if (file == null) { usbDeivce.Close(); return false; }
+
                 // bit54 counts image bytes not yet sent, and substep is the offset of the next
                 // one. For a 200-byte image the counts go 152, 96, 40 and then -16, which ends the
                 // loop after the fourth packet.

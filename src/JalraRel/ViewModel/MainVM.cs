@@ -204,7 +204,7 @@ namespace JalraRel.ViewModel
         bool FtpFileDownload()
         {
             string ftpfile = isBeta ? currentDeviceInfo.FtpBetaFile : currentDeviceInfo.FtpFile;
-            string[] weights = File.ReadAllLines(App.TempFolder + "\\" + ftpfile).FirstOrDefault(x => x.Substring(0, 2) != "//").Split(',');
+            string[] weights = File.ReadAllLines(ftpfile).FirstOrDefault(x => !x.StartsWith("//")).Split(',');
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 UICurrentStatus = UIStatus.FTP_DOWNLOAD;

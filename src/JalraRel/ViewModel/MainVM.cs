@@ -484,7 +484,7 @@ namespace JalraRel.ViewModel
                     // moves packNo by two: one for the write and one for the reply.
                     byte[] rBuffer = ReadCheckPackNo(packNo);
 
-                    if (rBuffer == null) { usbDeivce.Close(); return false; }
+                    if (rBuffer == null) { break; }
 
                     // The reply to the last packet carries the device's checksum of the whole
                     // image in bytes 9-10, low byte first. It is checked against the hex value
@@ -496,8 +496,7 @@ namespace JalraRel.ViewModel
                         if (checksum != Convert.ToInt32(finalChecksum, 16))
                         {
                             MessageBox.Show("final check sum error! 1st=" + checksum.ToString("X4") + ".2nd=" + finalChecksum + ".", WindowsTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
-                            usbDeivce.Close();
-                            return false;
+                            break;
                         }
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
@@ -512,8 +511,7 @@ namespace JalraRel.ViewModel
                     if (!ConfirmChecksum(wBuffer, rBuffer))
                     {
                         MessageBox.Show("Checksum failed. Please try again!", WindowsTitle, MessageBoxButton.OK, MessageBoxImage.Hand);
-                        usbDeivce.Close();
-                        return false;
+                        break;
                     }
 
                     packNo++;

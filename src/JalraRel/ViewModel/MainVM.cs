@@ -427,10 +427,10 @@ namespace JalraRel.ViewModel
 
                 if (file == null) { usbDeivce.Close(); return false; }
 
-                // bit54 counts image bytes not yet sent, and substep is the offset of the next
+                // remaining counts image bytes not yet sent, and substep is the offset of the next
                 // one. For a 200-byte image the counts go 152, 96, 40 and then -16, which ends the
                 // loop after the fourth packet.
-                int bit54 = file.Length;
+                int remaining = file.Length;
                 int substep = 0;
                 int process_temp = 0;
 
@@ -451,17 +451,17 @@ namespace JalraRel.ViewModel
                         wBuffer[14] = (byte)(file.Length / 256);
                         wBuffer[15] = (byte)(file.Length / 65536);
                         Array.Copy(file.SubArray(0, 48), 0, wBuffer, 17, 48);
-                        bit54 -= 48;
+                        remaining -= 48;
                         substep += 48;
                     }
                     else
                     {
-                        if (bit54 < 56)
+                        if (remaining < 56)
                         {
                             wBuffer[5] = (byte)(packNo % 256);
                             wBuffer[6] = (byte)(packNo / 256);
-                            Array.Copy(file.SubArray(substep, bit54), 0, wBuffer, 9, bit54);
-                            bit54 -= 56;
+                            Array.Copy(file.SubArray(substep, remaining), 0, wBuffer, 9, remaining);
+                            remaining -= 56;
                             substep += 56;
                         }
                         else
@@ -469,7 +469,7 @@ namespace JalraRel.ViewModel
                             wBuffer[5] = (byte)(packNo % 256);
                             wBuffer[6] = (byte)(packNo / 256);
                             Array.Copy(file.SubArray(substep, 56), 0, wBuffer, 9, 56);
-                            bit54 -= 56;
+                            remaining -= 56;
                             substep += 56;
                         }
                     }
@@ -489,7 +489,7 @@ namespace JalraRel.ViewModel
                     // The reply to the last packet carries the device's checksum of the whole
                     // image in bytes 9-10, low byte first. It is checked against the hex value
                     // from the package file instead of the per-packet sum.
-                    if (bit54 <= 0)
+                    if (remaining <= 0)
                     {
                         int checksum = (rBuffer[9]) + (rBuffer[10] << 8);
 

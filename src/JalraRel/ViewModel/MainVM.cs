@@ -204,15 +204,15 @@ namespace JalraRel.ViewModel
         bool FtpFileDownload()
         {
             string ftpfile = isBeta ? currentDeviceInfo.FtpBetaFile : currentDeviceInfo.FtpFile;
-            string[] weights = File.ReadAllLines(ftpfile).FirstOrDefault(x => !x.StartsWith("//")).Split(',');
+            string[] fields = File.ReadAllLines(ftpfile).FirstOrDefault(x => !x.StartsWith("//")).Split(',');
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 UICurrentStatus = UIStatus.FTP_DOWNLOAD;
             }));
 
-            finalChecksum = weights[2];
-            aCodeFileName = Path.GetFileName(weights[3]);
-            if (!File.Exists(App.TempFolder + "\\" + aCodeFileName) && !norsatiaFTP.GetFile(App.TempFolder, Properties.Resources.FTP_URL + "/" + Path.GetDirectoryName(weights[3]), aCodeFileName))
+            finalChecksum = fields[2];
+            aCodeFileName = Path.GetFileName(fields[3]);
+            if (!File.Exists(App.TempFolder + "\\" + aCodeFileName) && !norsatiaFTP.GetFile(App.TempFolder, Properties.Resources.FTP_URL + "/" + Path.GetDirectoryName(fields[3]), aCodeFileName))
             {
                 return false;
             }

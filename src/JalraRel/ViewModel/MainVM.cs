@@ -528,9 +528,9 @@ namespace JalraRel.ViewModel
                         process_temp = process;
                         Application.Current.Dispatcher.Invoke(new Action(() =>
                         {
-                            // The status values from 8 upward are used as progress steps, so this
-                            // mapping depends on the order of UIStatus.
-                            UICurrentStatus = (UIStatus)(8 + process);
+                            // The steps follow UPGRADE_FW_ING in UIStatus, so this mapping
+                            // depends on its order.
+                            UICurrentStatus = UIStatus.UPGRADE_FW_ING + process;
                         }));
                     }
                 }

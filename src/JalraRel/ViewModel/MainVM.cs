@@ -365,7 +365,7 @@ namespace JalraRel.ViewModel
                     if (!string.IsNullOrEmpty(usbPath))
                     {
                         devicePath = usbPath;
-                        isPS3 = ((item.VID.ToLower() == "04d8".ToLower()) && (item.PID.ToLower() == "fa05".ToLower()));
+                        isPS3 = ((item.VID.ToLower() == "04d8") && (item.PID.ToLower() == "fa05"));
                         return true;
                     }
                 }
